@@ -17,6 +17,7 @@ namespace SettingBluetooth
         protected override void OnCreate()
         {
             base.OnCreate();
+            Window.Instance.KeyEvent += OnKeyEvent;
         }
 
         public void OnKeyEvent(object sender, Window.KeyEventArgs e)

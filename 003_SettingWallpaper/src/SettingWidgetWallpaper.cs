@@ -1,3 +1,4 @@
+using Tizen;
 using Tizen.NUI;
 using SettingWallpaper;
 using Tizen.Applications;

@@ -6,6 +6,9 @@ using Tizen.System;
 using SettingWallpaper.Common;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using Tizen.Applications;
+using DirectoryInfo = System.IO.DirectoryInfo;
 
 namespace SettingWallpaper.Views
 {
@@ -145,8 +148,25 @@ namespace SettingWallpaper.Views
             albumFolder.Clicked += OnAlbumFolderClicked;
             bottomView.Add(albumFolder);
         }
+        /// <summary>
+        /// Asks the platform's image picker for an image; the picked one becomes the current
+        /// wallpaper as a tapped icon does.
+        /// </summary>
         private void OnAlbumFolderClicked(object sender, ClickedEventArgs e)
         {
+            AppControl pickRequest = new AppControl
+            {
+                Operation = AppControlOperations.Pick,
+                Mime = "image/*",
+            };
+            AppControl.SendLaunchRequest(pickRequest, (launchRequest, replyRequest, result) =>
+            {
+                if (result == AppControlReplyResult.Succeeded)
+                {
+                    CurrentWallpaper = replyRequest.ExtraData.Get<IEnumerable<string>>(AppControlData.Selected).First();
+                    WallpaperChanged.Invoke(this, new System.EventArgs());
+                }
+            });
         }
         private void AddWallpaperListView()
         {
