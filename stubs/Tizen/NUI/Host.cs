@@ -1,7 +1,7 @@
 // Part of the stand-in for the Tizen platform: the application host, the window, keys and gestures.
 // Run creates the 1920x1080 window, starts the app (and a widget app's widgets), prints the window's
 // views and then takes one command a line from standard input: tap N, longpress N, key NAME,
-// resize W H, theme ID, pick PATH, quit.
+// resize W H, theme ID, pick PATH, launch APP_ID (as another app would), quit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -89,7 +89,10 @@ namespace Tizen.NUI
         {
         }
 
-        /// <summary>WIDGET_ACTION POP asks the host to take the widget away; the host then ends.</summary>
+        /// <summary>
+        /// WIDGET_ACTION POP asks the host to take the widget away; the host then ends. A widget of an
+        /// earlier start (its window no longer the host's) is not heard.
+        /// </summary>
         public void SetContentInfo(string contentInfo)
         {
             Bundle bundle = Bundle.Decode(contentInfo);
@@ -280,11 +283,21 @@ namespace Tizen.NUI
                         Console.WriteLine("no pick is waiting");
                     }
                     break;
+                case "launch" when argument.Length > 0:
+                    try
+                    {
+                        AppControl.SendLaunchRequest(new AppControl { ApplicationId = argument, Operation = AppControlOperations.Default });
+                    }
+                    catch (Tizen.Applications.Exceptions.AppNotFoundException ex)
+                    {
+                        Console.WriteLine(ex.Message);
+                    }
+                    break;
                 case "quit":
                     Stop();
                     break;
                 default:
-                    Console.WriteLine("commands: tap N, longpress N, key NAME, resize W H, theme ID, pick PATH, quit");
+                    Console.WriteLine("commands: tap N, longpress N, key NAME, resize W H, theme ID, pick PATH, launch APP_ID, quit");
                     break;
             }
             return running;
