@@ -166,8 +166,6 @@ namespace Tizen.NUI.BaseComponents
         internal bool RaiseTouch(PointStateType state) =>
             TouchEvent != null && TouchEvent(this, new TouchEventArgs { Touch = new Touch(state) });
 
-        internal bool HasTouchHandler => TouchEvent != null;
-
         /// <summary>What a user sees on the view, for the host's listing.</summary>
         internal virtual string Describe()
         {

@@ -113,7 +113,7 @@ namespace Tizen.NUI.Binding
             {
                 return;
             }
-            foreach (KeyValuePair<BindableProperty, string> binding in new List<KeyValuePair<BindableProperty, string>>(bindings))
+            foreach (KeyValuePair<BindableProperty, string> binding in bindings)
             {
                 PropertyInfo property = source.GetType().GetProperty(binding.Value);
                 if (property != null && (changedPath == null || changedPath == binding.Value))

@@ -340,7 +340,7 @@ namespace Tizen.NUI
                     }
                     return;
                 }
-                if (view.HasTouchHandler && view.RaiseTouch(PointStateType.Down))
+                if (view.RaiseTouch(PointStateType.Down))
                 {
                     view.RaiseTouch(PointStateType.Up);
                     return;

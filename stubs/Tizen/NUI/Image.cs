@@ -115,7 +115,7 @@ namespace Tizen.NUI
                 sums[3] += pixels[i + 2];
             }
             return new Palette(buckets.Values.OrderByDescending(sums => sums[0]).Take(MaxSwatches)
-                .Select(sums => new Swatch(sums[1] / sums[0], sums[2] / sums[0], sums[3] / sums[0], sums[0])).ToList());
+                .Select(sums => new Swatch(sums[1] / sums[0], sums[2] / sums[0], sums[3] / sums[0])).ToList());
         }
 
         /// <summary>The most common colour in the lightness range, vibrant (saturation 0.35 and up) or muted (up to 0.4), not yet chosen.</summary>
@@ -149,10 +149,9 @@ namespace Tizen.NUI
         {
             private readonly Color rgb;
 
-            internal Swatch(int red, int green, int blue, int population)
+            internal Swatch(int red, int green, int blue)
             {
                 rgb = new Color(red / 255f, green / 255f, blue / 255f, 1);
-                Population = population;
                 float max = Math.Max(rgb.R, Math.Max(rgb.G, rgb.B));
                 float min = Math.Min(rgb.R, Math.Min(rgb.G, rgb.B));
                 Lightness = (max + min) / 2;
@@ -162,8 +161,6 @@ namespace Tizen.NUI
             internal float Lightness { get; }
 
             internal float Saturation { get; }
-
-            public int Population { get; }
 
             public Color GetRgb() => rgb;
         }
