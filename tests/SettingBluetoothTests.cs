@@ -60,6 +60,17 @@ namespace Tests
         }
 
         [Fact]
+        public void AWidgetCreatedAgainShowsEachListOnce()
+        {
+            Start();
+            typeof(Tizen.NUI.Widget).GetMethod("Create", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new BtMainView(), new object[] { string.Empty, Tizen.NUI.Window.Instance });
+            Part.Tap("Switch");
+            Assert.Equal(2, Part.Count("CollectionView"));
+            Assert.Equal(1, Part.Count("\"00:00:00:00:00:01\""));
+        }
+
+        [Fact]
         public void ScanFindsNearbyDevicesAndStopEndsIt()
         {
             Start();

@@ -275,10 +275,11 @@ namespace SettingBluetooth
             mainView.Add(item);
 
 
-            // Connect model events with handlers to update UI
+            // Connect model events with handlers to update UI; the handlers are static, so a widget
+            // created again drops the earlier subscription first and each event runs once.
+            BtModel.OperationStateChanged -= BtModelOperationStateChanged;
             BtModel.OperationStateChanged += BtModelOperationStateChanged;
-            // Subscribed on every OnCreate with no matching unsubscribe, so each widget instance
-            // adds another static handler.
+            BtModel.DeviceChanged -= BtModelDeviceChanged;
             BtModel.DeviceChanged += BtModelDeviceChanged;
 
             mainPage = new ContentPage()
