@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using SettingWallpaper;
 using Tizen.System;
 using Xunit;
@@ -102,6 +103,7 @@ namespace Tests
             Assert.False(Part.Tap("\"Save\""));
             Assert.Equal(first, SystemSettings.WallpaperHomeScreen);
             Assert.Contains("widget popped", Part.Log.ToString());
+            Assert.Null(typeof(ViewManager).GetField("ApplicationClosed", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
 
             Start(newState: false);
             Assert.Contains("WallpaperView image " + first, Part.Tree);

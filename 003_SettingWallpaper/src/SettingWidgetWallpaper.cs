@@ -1,3 +1,4 @@
+using System;
 using Tizen;
 using Tizen.NUI;
 using SettingWallpaper;
@@ -15,6 +16,7 @@ namespace SettingWallpaper
         /// </summary>
         private static Navigator navigator;
         private static Window window;
+        private EventHandler applicationClosed;
 
         protected override void OnCreate(string contentInfo, Window win)
         {
@@ -31,8 +33,9 @@ namespace SettingWallpaper
             ViewManager.Instance.Initialize(window);
 
             // When the view manager reports the application closed, this tells the widget host
-            // through the content info, as a bundle with WIDGET_ACTION set to POP.
-            ViewManager.ApplicationClosed += (sender, e) =>
+            // through the content info, as a bundle with WIDGET_ACTION set to POP. The handler is
+            // removed again when this widget terminates.
+            applicationClosed = (sender, e) =>
             {
                 Bundle contentInfoMessage = new Bundle();
                 contentInfoMessage.AddItem("WIDGET_ACTION", "POP");
@@ -40,6 +43,7 @@ namespace SettingWallpaper
                 SetContentInfo(encodedContentInfo);
 
             };
+            ViewManager.ApplicationClosed += applicationClosed;
             navigator.Push(ViewManager.Instance.GetContentPage());
             // Subscribed after the page is pushed, so a resize always finds a page to update.
             window.Resized += OnWindowResized;
@@ -74,6 +78,7 @@ namespace SettingWallpaper
 
         protected override void OnTerminate(string contentInfo, TerminationType type)
         {
+            ViewManager.ApplicationClosed -= applicationClosed;
             base.OnTerminate(contentInfo, type);
         }
     }
