@@ -189,7 +189,7 @@ namespace TrayApplication.Models
         {
             Log.Debug(Globals.LogTag, @"Path for the color image thumbnail" + path);
 
-            PixelBuffer pixels = ImageLoader.LoadImageFromFile(path);
+            using PixelBuffer pixels = ImageLoader.LoadImageFromFile(path);
 
             Palette palette = null;
             // Only ArgumentNullException is caught; it is logged and palette stays null. Any other

@@ -89,6 +89,7 @@ namespace TrayApplication.Views
             foreach (var item in appItems)
             {
                 Remove(item);
+                item.Dispose();
             }
             appItems.Clear();
 

@@ -106,6 +106,7 @@ namespace TrayApplication.Views
             foreach (var button in defaultButtons)
             {
                 Remove(button);
+                button.Dispose();
             }
             defaultButtons.Clear();
 
@@ -175,8 +176,9 @@ namespace TrayApplication.Views
                 return;
             }
 
-            // Buttons are removed and disposed only on explicit disposal. defaultButtons is then
-            // set to null, so no other member that walks the list may be called afterwards.
+            // The current buttons are removed and disposed here only on explicit disposal; UpdateButtons
+            // disposes the ones it replaces. defaultButtons is then set to null, so no other member
+            // that walks the list may be called afterwards.
             if (type == Tizen.NUI.DisposeTypes.Explicit)
             {
                 //Called by User
