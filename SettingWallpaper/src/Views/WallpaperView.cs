@@ -248,8 +248,8 @@ namespace SettingWallpaper.Views
                 wallpaper.Show();
             }
             Log.Info(Application.Tag, "new wallpapers Added ");
-            previousButton.IsEnabled = startingIndex != (int)0;
-            nextButton.IsEnabled = (startingIndex + maxWallpapers) >= (int)totalWallpapers ? false : true;
+            previousButton.IsEnabled = startingIndex != 0;
+            nextButton.IsEnabled = startingIndex + maxWallpapers < totalWallpapers;
         }
 
         private void AddNextButton()
