@@ -160,8 +160,7 @@ namespace TrayApplication.ViewModels
             List<object> buttons = (List<object>)buttonsInfo;
             // This assumes ButtonsInfo is non-empty and that the Apps entry is last;
             // AddButtonsInfo always appends it.
-            int index = buttons.Count - 1;
-            ((AppInfoModel)buttons[index]).IconUrl = Resources.GetCurrentThemePath() + $"apps.png";
+            ((AppInfoModel)buttons[buttons.Count - 1]).IconUrl = Resources.GetCurrentThemePath() + "apps.png";
         }
 
         public Color BackgroundColor
